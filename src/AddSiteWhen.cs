@@ -1,4 +1,3 @@
-using MapView;
 using UnityEngine;
 
 namespace Welnolor.Stars

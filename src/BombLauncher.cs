@@ -10,13 +10,13 @@ namespace Welnolor.Stars
         public bool GetReloading() => isReloading;
 
         /// <summary>
-        /// Same reload rule as Laser: clears the full cooldown only while reloading.
+        /// Same reload rule as Laser: counts the cooldown down only while reloading.
         /// </summary>
         public void OnReload(float amount)
         {
             if (!isReloading)
                 return;
-            coolDown = 0;
+            coolDown -= amount;
             if (coolDown <= 0)
                 isReloading = false;
         }

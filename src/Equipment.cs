@@ -39,8 +39,7 @@ namespace Welnolor.Stars
 
         public void OnReload(float amount)
         {
-            // Any reload call clears the whole cooldown, whatever the amount.
-            coolDown = 0;
+            coolDown -= amount;
             if (coolDown <= 0)
                 isReloading = false;
         }

@@ -44,6 +44,7 @@ namespace Welnolor.Stars
             isShowing = false;
             ani.Stop();
             ani.Play("InteractionBtn_Hide");
+            StartCoroutine(_Hide());
         }
 
         IEnumerator _Hide()

@@ -11,13 +11,13 @@ namespace Welnolor.Stars
         public bool GetReloading() => isReloading;
 
         /// <summary>
-        /// A call while not reloading does nothing; otherwise the whole cooldown clears at once.
+        /// A call while not reloading does nothing; otherwise the cooldown counts down by amount.
         /// </summary>
         public void OnReload(float amount)
         {
             if (!isReloading)
                 return;
-            coolDown = 0;
+            coolDown -= amount;
             if (coolDown <= 0)
                 isReloading = false;
         }

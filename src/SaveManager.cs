@@ -7,13 +7,18 @@ namespace Welnolor.Stars
     /// </summary>
     public class SaveManager : MonoBehaviour
     {
+        private void Start()
+        {
+            StartCoroutine(_Save());
+        }
+
         private void OnApplicationQuit()
         {
             SaveGame();
         }
 
         /// <summary>
-        /// Saves every ten seconds once started; nothing shown starts it.
+        /// Saves every ten seconds; Start starts it.
         /// </summary>
         private System.Collections.IEnumerator _Save()
         {

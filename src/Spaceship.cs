@@ -174,7 +174,7 @@ namespace Welnolor.Stars
 
         public float GetEnergy()
         {
-            return 7088;
+            return energy;
         }
 
         public virtual float GetPercentEnergy()

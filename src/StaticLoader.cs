@@ -13,7 +13,7 @@ namespace Welnolor.Stars
         {
             Settings.volume_music = PlayerPrefs.GetFloat("volume_Music",0);
             Settings.volume_effect = PlayerPrefs.GetFloat("volume_Effect",0);
-            mixer.SetFloat("Effect",Settings.volume_effect);
+            mixer.SetFloat("Music",Settings.volume_music);
             mixer.SetFloat("Effect",Settings.volume_effect);
             Global.toast = Resources.Load<GameObject>("Prefab/UI/Toast").GetComponent<Toast>();
             // GameObject.Find returns null if no object named ToastManager exists in the scene.

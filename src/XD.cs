@@ -56,8 +56,8 @@ namespace Welnolor.Stars
         public void OnReload(float amount)
         {
             if (!isReloading) return;
-            // Cooldown is cleared outright, so the reload ends on the first OnReload call.
-            coolDown = 0;
+            // Counts down by amount; the reload ends once the cooldown reaches 0.
+            coolDown -= amount;
             if (coolDown <= 0)
             {
                 isReloading = false;
