@@ -38,7 +38,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> toDestroy = new List<GameObject>();
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         internal static bool inFrame;
-        internal static long framePhase, fixedPhase;
+        internal static long frameCount;
         internal static int exceptions;
         internal static string activeScene = "";
         internal static string pendingScene;
@@ -137,17 +137,16 @@ namespace UnityEngine
         internal static void Frame()
         {
             inFrame = true;
+            frameCount++;
             Time.Advance();
             foreach (var go in objects.ToArray())
                 if (!go.transform.parent) AwakeTree(go);
             StartPass();
             Call("FixedUpdate");
             Physics2D.Step();
-            fixedPhase++;
             Resume(true);
             StartPass();
             Call("Update");
-            framePhase++;
             Resume(false);
             DestroyPass();
             inFrame = false;
@@ -190,21 +189,23 @@ namespace UnityEngine
                 return;
             }
             c.wait = c.routine.Current;
-            c.stamp = c.wait is WaitForFixedUpdate ? fixedPhase : framePhase;
+            c.stamp = frameCount;
             if (c.wait is WaitForSeconds s) c.until = Time.scaledClock + s.seconds - 1e-6;
             if (c.wait is WaitForSecondsRealtime r) c.until = Time.realClock + r.seconds - 1e-6;
         }
 
+        /// <summary>Nothing resumes in the frame it yielded in.</summary>
         private static bool Ready(Coroutine c, bool fixedStep)
         {
+            if (c.stamp >= frameCount) return false;
             switch (c.wait)
             {
-                case WaitForFixedUpdate _: return fixedStep && c.stamp < fixedPhase;
+                case WaitForFixedUpdate _: return fixedStep;
                 case WaitForSeconds _: return !fixedStep && Time.scaledClock >= c.until;
                 case WaitForSecondsRealtime _: return !fixedStep && Time.realClock >= c.until;
                 case Coroutine child: return !fixedStep && (child.done || !child.owner);
                 case AsyncOperation op: return !fixedStep && op.isDone;
-                default: return !fixedStep && c.stamp < framePhase;
+                default: return !fixedStep;
             }
         }
 

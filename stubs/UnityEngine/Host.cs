@@ -76,9 +76,14 @@ namespace UnityEngine
             PlayerPrefs.Write();
         }
 
-        /// <summary>Forgets every object, coroutine and asset and the time; PlayerPrefs are read again at next use.</summary>
+        /// <summary>Ends every scene object and forgets every coroutine, asset and the time; PlayerPrefs are read again at next use.</summary>
         public static void Reset()
         {
+            foreach (var go in Engine.objects)
+            {
+                go.destroyed = true;
+                foreach (var c in go.components) c.destroyed = true;
+            }
             Engine.objects.Clear();
             Engine.toDestroy.Clear();
             Engine.coroutines.Clear();

@@ -44,6 +44,9 @@ namespace Welnolor.Stars.Tests
             return Player.current;
         }
 
+        protected static void Near(Vector3 expected, Vector3 actual, float tolerance) =>
+            Assert.True(Vector3.Distance(expected, actual) <= tolerance, $"expected {expected}, got {actual}");
+
         /// <summary>Puts an instance of a prefab-to-be into the scene at a place.</summary>
         protected static T Spawn<T>(GameObject go, Vector3 at)
         {
