@@ -139,7 +139,6 @@ namespace Welnolor.Stars
                     // Energy is charged for the loaded rounds only, so it never goes below zero
                     // here.
                     spaceship.SetEnergy(spaceship.GetEnergy() - clip * cost);
-                    spaceship.StartCoroutine(spaceship.ReloadItem(this));
                 }
             }
             else
