@@ -93,6 +93,7 @@ namespace Welnolor.Stars.Example
             InfiniteSite().transform.parent = to;
             for (int i = 0; i < to.childCount; i++) to.GetChild(i).gameObject.SetActive(false);
             to.Find("InfiniteSite").name = "C_Teaching";
+            to.Find("C_Teaching").position = new Vector3(0, 150, 0);
             var text = UI("TeachingText", GameObject.Find("UI").transform);
             text.AddComponent<Text>();
             text.AddComponent<TeachingMission>().to = to;
