@@ -290,9 +290,9 @@ namespace UnityEngine
     {
         public static void Log(object message) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-        public static void LogError(object message) => Console.WriteLine("Error: " + message);
+        internal static void LogError(object message) => Console.WriteLine("Error: " + message);
 
-        public static void LogException(Exception e)
+        internal static void LogException(Exception e)
         {
             Engine.exceptions++;
             Console.WriteLine("Exception: " + e);

@@ -36,16 +36,13 @@ namespace UnityEngine
             if (go != null && !Engine.toDestroy.Contains(go)) Engine.toDestroy.Add(go);
         }
 
-        public static T Instantiate<T>(T original) where T : Object => Clone(original, null, null, null);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) =>
             Clone(original, position, rotation, null);
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, null, null, parent);
+        public static GameObject Instantiate(GameObject original, Transform parent) => Clone(original, null, null, parent);
 
-        private static T Clone<T>(T original, Vector3? position, Quaternion? rotation, Transform parent) where T : Object
+        private static GameObject Clone(GameObject source, Vector3? position, Quaternion? rotation, Transform parent)
         {
-            var source = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<Object, Object>();
             var clone = CloneTree(source, map);
             clone.name = source.name + "(Clone)";
@@ -55,7 +52,7 @@ namespace UnityEngine
             if (position.HasValue) clone.transform.position = position.Value;
             if (rotation.HasValue) clone.transform.rotation = rotation.Value;
             if (Engine.inFrame) Engine.AwakeTree(clone);
-            return original is GameObject ? (T)(Object)clone : (T)map[original];
+            return clone;
         }
 
         private static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
@@ -135,8 +132,6 @@ namespace UnityEngine
             Attach(new Transform());
             Engine.objects.Add(this);
         }
-
-        public GameObject() : this("New Game Object") { }
 
         public Transform transform => (Transform)components[0];
         public GameObject gameObject => this;
@@ -280,11 +275,7 @@ namespace UnityEngine
             set => localRotation = _parent != null ? Quaternion.Inverse(_parent.rotation) * value : value;
         }
 
-        public Vector3 eulerAngles
-        {
-            get => rotation.eulerAngles;
-            set => rotation = Quaternion.Euler(value);
-        }
+        public Vector3 eulerAngles => rotation.eulerAngles;
 
         public Vector3 TransformPoint(Vector3 p)
         {

@@ -111,7 +111,7 @@ namespace UnityEngine
             foreach (var p in new List<(Collider2D, Collider2D)>(triggers))
                 if (!now.Contains(p) && triggers.Remove(p)) Pair(p.Item1, p.Item2, "OnTriggerExit2D");
             foreach (var p in now)
-                if (triggers.Add(p) && p.Item1.enabled && p.Item2.enabled) Pair(p.Item1, p.Item2, "OnTriggerEnter2D");
+                if (triggers.Add(p)) Pair(p.Item1, p.Item2, "OnTriggerEnter2D");
         }
 
         /// <summary>A destroyed object's trigger contacts end, and both sides are told.</summary>

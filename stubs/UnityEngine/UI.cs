@@ -28,13 +28,12 @@ namespace UnityEngine.UI
     }
 
     /// <summary>A drag moves the content by the pointer's delta; at the end it springs back to the centre.</summary>
-    public class ScrollRect : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class ScrollRect : MonoBehaviour, IDragHandler, IEndDragHandler
     {
         public RectTransform content;
 
         protected virtual void Awake() { }
         protected virtual void Start() { }
-        public virtual void OnBeginDrag(PointerEventData eventData) { }
         public virtual void OnDrag(PointerEventData eventData) => content.anchoredPosition += eventData.delta;
         public virtual void OnEndDrag(PointerEventData eventData) => content.anchoredPosition = Vector2.zero;
         protected virtual void SetContentAnchoredPosition(Vector2 position) => content.anchoredPosition = position;
