@@ -41,6 +41,9 @@ namespace Welnolor.Stars.Tests
             Assert.Same(near, EnemyInfoPanel.GetTarget());
 
             Object.Destroy(near.gameObject);
+            Host.Run(1);
+            Assert.Same(other, EnemyInfoPanel.GetTarget());
+            Assert.True(other.transform.Find("Lock").gameObject.activeSelf);
             Object.Destroy(other.gameObject);
             Host.Run(1.5f);
             Assert.InRange(p.turret.transform.eulerAngles.z, 178, 182);

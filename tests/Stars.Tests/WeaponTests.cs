@@ -68,6 +68,7 @@ namespace Welnolor.Stars.Tests
             var p = Battle();
             p.SetWeaponCode(1);
             p.energyRegainTime = 1000;
+            p.GetComponent<CircleCollider2D>().radius = 1;
             var ling = Target(new Vector3(0, 6, 0));
             Spawn<Box>(Scenes.Box(null), new Vector3(0, 3, 0));
             ShootButton.current.OnPointerDown(Tap);
@@ -87,10 +88,12 @@ namespace Welnolor.Stars.Tests
             var p = Battle();
             p.SetWeapon(new XD1(p), 0);
             p.SetWeaponCode(0);
+            p.energyRegainTime = 1000;
             ShootButton.current.OnPointerDown(Tap);
             Host.Step();
-            ShootButton.current.OnPointerUp(Tap);
             Assert.Equal(6, AmmoNear(p.turret.GetHeadPos(), 1));
+            Host.Run(.25f);
+            ShootButton.current.OnPointerUp(Tap);
             Assert.Equal(390, p.energy, 0);
             Host.Run(2);
 
