@@ -47,6 +47,14 @@ namespace Welnolor.Stars.Tests
         protected static void Near(Vector3 expected, Vector3 actual, float tolerance) =>
             Assert.True(Vector3.Distance(expected, actual) <= tolerance, $"expected {expected}, got {actual}");
 
+        /// <summary>A Ling that sits still at a place, neither moving nor firing.</summary>
+        protected static Ling Still(Vector3 at)
+        {
+            var ling = Spawn<Ling>(Scenes.Ling(ItemType.RG1, 0), at);
+            ling.canMove = false;
+            return ling;
+        }
+
         /// <summary>Puts an instance of a prefab-to-be into the scene at a place.</summary>
         protected static T Spawn<T>(GameObject go, Vector3 at)
         {

@@ -7,13 +7,6 @@ namespace Welnolor.Stars.Tests
 {
     public class ShipTests : GameTest
     {
-        static Ling Still(Vector3 at)
-        {
-            var ling = Spawn<Ling>(Scenes.Ling(ItemType.RG1, 0), at);
-            ling.canMove = false;
-            return ling;
-        }
-
         static EquipmentButton Device(int index) => GameObject.Find("EquipmentButton" + index).GetComponent<EquipmentButton>();
 
         [Fact]

@@ -6,14 +6,6 @@ namespace Welnolor.Stars.Tests
 {
     public class WeaponTests : GameTest
     {
-        /// <summary>A Ling that sits still at a place, neither moving nor firing.</summary>
-        static Ling Target(Vector3 at)
-        {
-            var ling = Spawn<Ling>(Scenes.Ling(ItemType.RG1, 0), at);
-            ling.canMove = false;
-            return ling;
-        }
-
         static int AmmoNear(Vector3 point, float radius) =>
             Physics2D.OverlapCircleAll(point, radius, LayerMask.GetMask("Default")).Length;
 
@@ -21,7 +13,7 @@ namespace Welnolor.Stars.Tests
         public void J4_railgun_spends_rounds_reloads_for_the_energy_it_has_and_hits()
         {
             var p = Battle();
-            var ling = Target(new Vector3(0, 4, 0));
+            var ling = Still(new Vector3(0, 4, 0));
             var rg = (RailGun)p.GetWeapon(0);
             ShootButton.current.OnPointerDown(Tap);
             Host.Step();
@@ -51,7 +43,7 @@ namespace Welnolor.Stars.Tests
         public void J4_shield_takes_a_hit_only_if_it_covers_all_of_it()
         {
             Battle();
-            var ling = Target(new Vector3(0, 40, 0));
+            var ling = Still(new Vector3(0, 40, 0));
             Host.Step();
             ling.ReduceHP(4);
             Assert.Equal(6, ling.shelter);
@@ -69,7 +61,7 @@ namespace Welnolor.Stars.Tests
             p.SetWeaponCode(1);
             p.energyRegainTime = 1000;
             p.GetComponent<CircleCollider2D>().radius = 1;
-            var ling = Target(new Vector3(0, 6, 0));
+            var ling = Still(new Vector3(0, 6, 0));
             Spawn<Box>(Scenes.Box(null), new Vector3(0, 3, 0));
             ShootButton.current.OnPointerDown(Tap);
             Host.Step();
@@ -97,9 +89,9 @@ namespace Welnolor.Stars.Tests
             Assert.Equal(390, p.energy, 0);
             Host.Run(2);
 
-            var near = Target(new Vector3(0, 3, 0));
-            var side = Target(new Vector3(2, 3.5f, 0));
-            var far = Target(new Vector3(0, 9, 0));
+            var near = Still(new Vector3(0, 3, 0));
+            var side = Still(new Vector3(2, 3.5f, 0));
+            var far = Still(new Vector3(0, 9, 0));
             p.SetWeapon(new Bomber1(p), 0);
             p.SetWeaponCode(0);
             Host.Step();
