@@ -70,7 +70,6 @@ namespace Welnolor.Stars.Example
             map.combatSites = new[] { Host.Prefab(CombatSite(ling, 3, box)) };
             map.combatSiteCount = 2;
             map.relicSites = new[] { Host.Prefab(RelicSite()) };
-            map.shopSites = new[] { Host.Prefab(ShopSite(box)) };
             map.starGateSite = Host.Prefab(StarGateSite());
             map.nextScene = "Spawn";
             map.coreSite = Host.Prefab(CoreSite(ling, box));

@@ -75,10 +75,12 @@ namespace UnityEngine
 
     public static class Input
     {
-        internal static bool touching, clicked;
+        internal static bool touching;
 
         public static Touch[] touches => touching ? new[] { new Touch() } : new Touch[0];
-        public static bool GetMouseButtonDown(int button) => button == 0 && clicked;
+
+        /// <summary>The host presses touches only, so no mouse button goes down.</summary>
+        public static bool GetMouseButtonDown(int button) => false;
     }
 
     public static class Resources

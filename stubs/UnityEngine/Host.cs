@@ -59,14 +59,6 @@ namespace UnityEngine
             return condition();
         }
 
-        /// <summary>A mouse click, seen by the next frame.</summary>
-        public static void Click()
-        {
-            Input.clicked = true;
-            Engine.Frame();
-            Input.clicked = false;
-        }
-
         /// <summary>Sends OnApplicationQuit, then writes PlayerPrefs.</summary>
         public static void Quit()
         {
@@ -97,7 +89,7 @@ namespace UnityEngine
             PlayerPrefs.Unload();
             Time.timeScale = 1;
             Time.scaledClock = Time.realClock = 0;
-            Input.touching = Input.clicked = false;
+            Input.touching = false;
         }
     }
 }
