@@ -97,13 +97,14 @@ namespace UnityEngine
         internal static void OnDeactivate(GameObject go)
         {
             foreach (var c in coroutines)
-                if (c.owner.gameObject == go || IsUnder(c.owner.transform, go.transform)) c.done = true;
+                if (IsUnder(c.owner.transform, go.transform)) c.done = true;
         }
 
-        private static bool IsUnder(Transform t, Transform root)
+        /// <summary>Whether t is root or below it; destroyed objects still count.</summary>
+        internal static bool IsUnder(Transform t, Transform root)
         {
-            for (; t != null; t = t.parent)
-                if (t == root) return true;
+            for (; !(t is null); t = t.parent)
+                if (ReferenceEquals(t, root)) return true;
             return false;
         }
 

@@ -118,18 +118,11 @@ namespace UnityEngine
         internal static void EndContacts(GameObject go)
         {
             foreach (var p in new List<(Collider2D, Collider2D)>(triggers))
-                if (Under(p.Item1, go) || Under(p.Item2, go))
+                if (Engine.IsUnder(p.Item1.transform, go.transform) || Engine.IsUnder(p.Item2.transform, go.transform))
                 {
                     triggers.Remove(p);
                     Pair(p.Item1, p.Item2, "OnTriggerExit2D");
                 }
-        }
-
-        private static bool Under(Component c, GameObject root)
-        {
-            for (var t = c.transform; t != null; t = t.parent)
-                if (t.gameObject == root) return true;
-            return false;
         }
 
         internal static void Clear() => triggers.Clear();
