@@ -351,6 +351,8 @@ namespace Welnolor.Stars.Example
             site.item = ItemType.L2;
             site.itemPossibility = 1;
             var core = Obj("Core", site.transform, "Main");
+            core.AddComponent<SpriteRenderer>();
+            Ani(core);
             core.AddComponent<CircleCollider2D>();
             var item = core.AddComponent<AttackableItem>();
             item.hname = "核心";

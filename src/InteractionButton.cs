@@ -44,7 +44,6 @@ namespace Welnolor.Stars
             isShowing = false;
             ani.Stop();
             ani.Play("InteractionBtn_Hide");
-            StartCoroutine(_Hide());
         }
 
         IEnumerator _Hide()

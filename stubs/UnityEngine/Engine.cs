@@ -134,9 +134,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>One frame of 1/60 s, in Unity's order.</summary>
+        /// <summary>One frame of 1/60 s, in Unity's order; destroys asked for between frames come first.</summary>
         internal static void Frame()
         {
+            DestroyPass();
             inFrame = true;
             frameCount++;
             Time.Advance();

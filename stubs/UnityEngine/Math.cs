@@ -143,10 +143,12 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Degrees in 0..360, but an angle within 0.0001 rad below 0 (or 360) stays a small negative one, as Unity gives it.</summary>
         private static float Wrap(double rad)
         {
-            float d = (float)(rad * Mathf.Rad2Deg) % 360;
-            return d < 0 ? d + 360 : d;
+            double d = rad * Mathf.Rad2Deg % 360;
+            if (d < 0) d += 360;
+            return (float)(d > 360 - 0.0001 * Mathf.Rad2Deg ? d - 360 : d);
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(

@@ -128,7 +128,7 @@ namespace Welnolor.Stars.Tests
             var gate = ((StarGateSite)map.sites[map.sites.Count - 1]).starGate;
             Assert.Equal("MainMenu", gate.target);
             p.transform.position = gate.transform.position + new Vector3(0, -2, 0);
-            p.transform.rotation = Quaternion.Euler(0, 0, 90);
+            p.transform.rotation = Quaternion.Euler(0, 0, 270);
             Host.Step(2);
             InteractionButton.current.OnPointerClick(Tap);
             Assert.True(Host.RunUntil(() => !p.gameObject.activeSelf, 5));

@@ -139,7 +139,7 @@ namespace Welnolor.Stars.Tests
             Assert.Equal(1, site.GetWaves());
             Assert.Equal(30, EnemyManager.GetEnemies().Count);
 
-            Object.Destroy(site.core);
+            site.core.GetComponent<AttackableItem>().ReduceHP(1000);
             Host.Step(3);
             Assert.Empty(EnemyManager.GetEnemies());
             Assert.True(p.warpable);
@@ -190,23 +190,26 @@ namespace Welnolor.Stars.Tests
             Host.Step();
             Assert.True(button.img.gameObject.activeSelf);
             Assert.Equal("光棱 MK2", crate.text.GetComponent<Text>().text);
+            var old = p.GetWeapon(0);
             p.transform.position = new Vector3(0, 10, 0);
-            Host.Step(2);
-            Assert.False(button.gameObject.activeSelf);
+            Host.Step();
+            Assert.True(button.ani.IsPlaying("InteractionBtn_Hide"));
+            button.OnPointerClick(Tap);
+            Assert.Same(old, p.turret.GetWeapon());
             p.transform.position = new Vector3(0, -9, 0);
             Host.Step();
             Assert.True(button.gameObject.activeSelf);
 
-            var old = p.GetWeapon(0);
             button.OnPointerClick(Tap);
             Assert.IsType<L2>(p.turret.GetWeapon());
             Assert.IsType<L2>(p.GetWeapon(0));
             Assert.Equal(40, Global.money);
             Assert.Equal(40, PlayerPrefs.GetFloat("Money", 0));
             Assert.Equal((int)ItemType.L2, PlayerPrefs.GetInt("Weapon1", 0));
-            Host.Step();
+            Host.Step(2);
             Assert.True(crate == null);
-            Assert.Same(old, Near<Box>(p.transform.position).item);
+            button.OnPointerClick(Tap);
+            Assert.Same(old, p.turret.GetWeapon());
 
             var devices = Spawn<Box>(Scenes.Box(null), new Vector3(0, -30, 0));
             devices.SetItemAndMoney(new AR2(p), 0);
