@@ -64,7 +64,9 @@ namespace Welnolor.Stars.Example
             var camera = Obj("PlayerCamera").AddComponent<PlayerCamera>();
             camera.location = new Vector3(0, 0, -10);
             camera.gameObject.AddComponent<Camera>();
-            Obj("MinimapCamera").AddComponent<Camera>().gameObject.AddComponent<MinimapCamera>();
+            var minimapCamera = Obj("MinimapCamera").AddComponent<Camera>();
+            minimapCamera.orthographicSize = 20;
+            minimapCamera.gameObject.AddComponent<MinimapCamera>();
             var map = Obj("MapManager").AddComponent<MapManager>();
             var ling = Host.Prefab(Ling(ItemType.RG1, 0));
             map.combatSites = new[] { Host.Prefab(CombatSite(ling, 3, box)) };
@@ -281,7 +283,7 @@ namespace Welnolor.Stars.Example
             boss.equipmentCount = 1;
             boss.turrets = new ShipTurret[5];
             for (int i = 0; i < 5; i++) boss.turrets[i] = Turret(boss, "Turret" + i, new Vector3(i - 2, 0, 0));
-            boss.weapons = new[] { ItemType.RG1, ItemType.RG2, ItemType.L1, ItemType.XD1, ItemType.Bomber1 };
+            boss.weapons = new[] { ItemType.RG1, ItemType.RG2, ItemType.Bomber2, ItemType.XD1, ItemType.Bomber1 };
             boss.spawns = new[] { spawn };
             boss.spawnTime = 5;
             boss.spawnPos = new Vector3(0, -3, 0);
@@ -526,7 +528,7 @@ namespace Welnolor.Stars.Example
                 var bar = UI(type + "Bar", content.transform).AddComponent<AudioBar>();
                 bar.type = type;
                 bar.mixer = mixer;
-                UI("Slider", bar.transform).AddComponent<Slider>();
+                UI("Slider", bar.transform).AddComponent<Slider>().onValueChanged.AddListener(v => bar.OnValueChanged());
             }
             Button<SettingCloseButton>("SettingCloseButton", panel.transform).pauseMenu = menu;
         }

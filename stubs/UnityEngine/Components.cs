@@ -76,11 +76,12 @@ namespace UnityEngine
     public static class Input
     {
         internal static bool touching;
+        internal static long touchFrame = -1;
 
         public static Touch[] touches => touching ? new[] { new Touch() } : new Touch[0];
 
-        /// <summary>The host presses touches only, so no mouse button goes down.</summary>
-        public static bool GetMouseButtonDown(int button) => false;
+        /// <summary>Button 0 goes down in the frame in which the host's touch begins, as Unity turns a touch into the mouse.</summary>
+        public static bool GetMouseButtonDown(int button) => button == 0 && Engine.frameCount == touchFrame;
     }
 
     public static class Resources

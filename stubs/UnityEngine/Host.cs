@@ -19,7 +19,11 @@ namespace UnityEngine
         /// <summary>Whether a finger is on the screen.</summary>
         public static bool Touching
         {
-            set => Input.touching = value;
+            set
+            {
+                if (value && !Input.touching) Input.touchFrame = Engine.frameCount + 1;
+                Input.touching = value;
+            }
         }
 
         /// <summary>Registers the builder that makes a scene's objects, as its scene file would.</summary>

@@ -19,7 +19,20 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        public float value;
+        private float current;
+        public readonly Events.UnityEvent<float> onValueChanged = new Events.UnityEvent<float>();
+
+        /// <summary>Setting a new value raises onValueChanged.</summary>
+        public float value
+        {
+            get => current;
+            set
+            {
+                if (current == value) return;
+                current = value;
+                onValueChanged.Invoke(value);
+            }
+        }
     }
 
     public class RawImage : Behaviour
@@ -37,6 +50,17 @@ namespace UnityEngine.UI
         public virtual void OnDrag(PointerEventData eventData) => content.anchoredPosition += eventData.delta;
         public virtual void OnEndDrag(PointerEventData eventData) => content.anchoredPosition = Vector2.zero;
         protected virtual void SetContentAnchoredPosition(Vector2 position) => content.anchoredPosition = position;
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public class UnityEvent<T0>
+    {
+        private System.Action<T0> listeners;
+
+        public void AddListener(System.Action<T0> call) => listeners += call;
+        public void Invoke(T0 arg) => listeners?.Invoke(arg);
     }
 }
 

@@ -92,6 +92,7 @@ namespace Welnolor.Stars.Tests
             var marker = Scenes.Obj("Marker");
             marker.tag = "Minimap";
             Assert.Equal(new[] { 256, 192 }, new[] { ((RenderTexture)minimap.image.texture).width, MinimapCamera.current.targetTexture.height });
+            Assert.Equal(20, MinimapCamera.current.orthographicSize);
             minimap.OnPointerClick(Tap);
             Assert.Equal(40, MinimapCamera.current.orthographicSize);
             Assert.Equal(new Vector3(2, 2, 2), marker.transform.localScale);

@@ -38,7 +38,6 @@ namespace Welnolor.Stars.Tests
             var slider = panel.transform.Find("Content").Find("MusicBar").Find("Slider").GetComponent<Slider>();
             Assert.Equal(1, slider.value);
             slider.value = .5f;
-            panel.transform.Find("Content").Find("MusicBar").GetComponent<AudioBar>().OnValueChanged();
             Assert.Equal(-20, Settings.volume_music);
             Assert.True(Scenes.mixer.GetFloat("Music", out float level) && level == -20);
             panel.transform.Find("SettingCloseButton").GetComponent<SettingCloseButton>().OnPointerClick(Tap);

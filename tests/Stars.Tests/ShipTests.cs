@@ -139,7 +139,7 @@ namespace Welnolor.Stars.Tests
             Assert.Equal(6.5f, ling.moveSpeed);
 
             Assert.Equal(3, EnemyManager.current.activeEnemys.Count);
-            Assert.Equal(new[] { "机炮 MK1", "机炮 MK2", "光棱 MK1", "散花 MK1", "雷鸣 MK1" },
+            Assert.Equal(new[] { "机炮 MK1", "机炮 MK2", "雷鸣 MK2", "散花 MK1", "雷鸣 MK1" },
                 System.Array.ConvertAll(boss.GetTurrets(), t => t.GetWeapon().Hname));
             Assert.True(((RailGun)boss.GetTurrets()[0].GetWeapon()).clip < 20);
             Assert.True(boss.energy < 300);
