@@ -22,7 +22,7 @@ namespace Welnolor.Stars
             {
                 flag = true;
                 if (relatedTo != null)
-                    obj.transform.position = useSelfSpace ? relatedTo.position + relatedTo.TransformPoint(location)
+                    obj.transform.position = useSelfSpace ? relatedTo.TransformPoint(location)
                         : relatedTo.position + location;
                 else obj.transform.position = location;
             }

@@ -141,8 +141,11 @@ namespace Welnolor.Stars.Tests
             move.obj = moved;
             move.relatedTo = p.transform;
             move.location = new Vector3(0, 3, 0);
+            move.useSelfSpace = true;
             Scenes.Obj("HealTrigger").AddComponent<SetHpWhen>().amount = 50;
             p.hp = 100;
+            p.transform.position = new Vector3(4, 0, 0);
+            p.transform.rotation = Quaternion.Euler(0, 0, 90);
             Host.Step(2);
             Assert.False(shown.activeSelf);
             Assert.Equal(Vector3.zero, moved.transform.position);
@@ -151,7 +154,7 @@ namespace Welnolor.Stars.Tests
             enemy.hp = 0;
             Host.Step(3);
             Assert.True(shown.activeSelf);
-            Assert.Equal(new Vector3(0, 3, 0), moved.transform.position);
+            Near(new Vector3(1, 0, 0), moved.transform.position, .01f);
             Assert.Equal(150, p.hp);
 
             var second = Spawn<Ling>(Scenes.Ling(ItemType.RG1, 0), new Vector3(0, 45, 0));
@@ -161,7 +164,7 @@ namespace Welnolor.Stars.Tests
             second.hp = 0;
             Host.Step(3);
             Assert.True(shown.activeSelf);
-            Assert.Equal(new Vector3(0, 3, 0), moved.transform.position);
+            Near(new Vector3(1, 0, 0), moved.transform.position, .01f);
             Assert.Equal(150, p.hp);
         }
 

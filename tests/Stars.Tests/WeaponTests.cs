@@ -97,12 +97,17 @@ namespace Welnolor.Stars.Tests
             Host.Step();
             ShootButton.current.OnPointerDown(Tap);
             Host.Step();
-            ShootButton.current.OnPointerUp(Tap);
+            Assert.Equal(360, p.energy, 0);
             Host.Run(.4f);
             Assert.Equal(10, near.hp);
             Assert.Equal(10, side.hp);
             Assert.Equal(30, far.hp);
             Assert.InRange(p.shelter, 70, 71);
+            Host.Run(.5f);
+            Assert.Equal(360, p.energy, 0);
+            Host.Run(.2f);
+            ShootButton.current.OnPointerUp(Tap);
+            Assert.Equal(330, p.energy, 0);
         }
 
         [Fact]
