@@ -36,9 +36,8 @@ namespace UnityEngine
     public class LineRenderer : Component
     {
         public Color startColor = Color.white, endColor = Color.white;
-        private readonly Vector3[] positions = new Vector3[2];
-
-        public void SetPosition(int index, Vector3 position) => positions[index] = position;
+        /// <summary>Nothing is drawn, so the points are not kept.</summary>
+        public void SetPosition(int index, Vector3 position) { }
     }
 
     public class RenderTexture : Object

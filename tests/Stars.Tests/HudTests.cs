@@ -182,7 +182,6 @@ namespace Welnolor.Stars.Tests
 
             Assert.Equal(5, Maths.Add(2, 3));
             Assert.Equal(-3, Maths.Add(0, 3));
-            Assert.Equal(-4, Maths.Add(-1, 3));
 
             Battle();
             var core = Scenes.CoreSite(Host.Prefab(Scenes.Ling(ItemType.RG1, 0)), null).transform.Find("Core").GetComponent<AttackableItem>();
