@@ -243,7 +243,6 @@ namespace UnityEngine
             go.destroyed = true;
             foreach (var c in go.components) c.destroyed = true;
             objects.Remove(go);
-            OnDeactivate(go);
         }
 
         /// <summary>Unloads every scene object and runs the builder registered for the scene.</summary>
