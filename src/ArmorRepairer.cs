@@ -11,13 +11,15 @@ namespace Welnolor.Stars
         /// </summary>
         public override void OnUse()
         {
+            if (ship.energy < cost)
+                return;
             base.OnUse();
             // Reloading is checked after base.OnUse, so the base step never bills a use that is
             // cooling down.
             if (isReloading)
                 return;
             ani.Play("AR_Effect");
-            ship.hp += quantity;
+            ship.SetHp(ship.hp + quantity);
             isReloading = true;
             coolDown = speed;
             ship.StartCoroutine(ship.ReloadItem(this));

@@ -14,14 +14,14 @@ namespace Welnolor.Stars
         /// </summary>
         public override void OnUse()
         {
+            if (ship.energy < cost)
+                return;
             base.OnUse();
             if (isReloading)
                 return;
             ani.Play("Booster_Effect");
             ship.moveSpeed += quantity;
             ship.StartCoroutine(Ticker(time));
-            // Energy is checked only in the base step, so a use goes ahead even when base.OnUse
-            // skipped the charge.
             isReloading = true;
             coolDown = speed;
             ship.StartCoroutine(ship.ReloadItem(this));

@@ -16,6 +16,7 @@ namespace Welnolor.Stars
         private bool warped;
         private bool startWarp;
         private Vector2 warpLoc;
+        private bool paused;
 
         protected override void Start()
         {
@@ -29,10 +30,8 @@ namespace Welnolor.Stars
         public override void OnPause()
         {
             base.OnPause();
-            // Pausing stops the entry coroutine, so it is restarted here unless entry has
-            // finished.
-            if (!warped && startWarp)
-                StartCoroutine(_Enter(warpLoc.x, warpLoc.y));
+            // Pausing stops the entry coroutine; OnContinue restarts it unless entry has finished.
+            paused = true;
         }
 
         public override void OnContinue()
@@ -40,6 +39,9 @@ namespace Welnolor.Stars
             base.OnContinue();
             // FindTarget is restarted on every continue, since pausing stops all coroutines.
             StartCoroutine(FindTarget());
+            if (paused && !warped && startWarp)
+                StartCoroutine(_Enter(warpLoc.x, warpLoc.y));
+            paused = false;
         }
 
         /// <summary>

@@ -11,6 +11,8 @@ namespace Welnolor.Stars
         /// </summary>
         public override void OnUse()
         {
+            if (ship.energy < cost)
+                return;
             base.OnUse();
             if (isReloading)
                 return;

@@ -23,7 +23,7 @@ namespace Welnolor.Stars
 
         public virtual void OnUse()
         {
-            // Cooldown and energy gates; subclasses still run their own effect after this returns.
+            // Cooldown and energy gates; subclasses check the same gates before their own effect.
             if(isReloading)
                 return;
             if (ship.energy < cost)
@@ -59,7 +59,7 @@ namespace Welnolor.Stars
 
         protected override Sprite LoadIcon(string name) => Resources.Load<Sprite>("Texture/Item/Equipment/Icon/" + name);
 
-        public void KeepDisplay() => r.transform.rotation = new Quaternion(0, 0, -ship.transform.rotation.z, 0);
+        public void KeepDisplay() => r.transform.rotation = new Quaternion(0, 0, -ship.transform.rotation.z, ship.transform.rotation.w);
 
         /// <summary>
         /// Call this when moving a device to another ship, so the effect renderer follows the new

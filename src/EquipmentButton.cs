@@ -50,7 +50,7 @@ namespace Welnolor.Stars
             if (flag == true)
                 dragTime += Time.deltaTime;
 
-            if (flag == true && dragTime > 1)
+            if (flag == true && dragTime > 1 && e != null)
             {
                 Player.current.floatText.ShowText(e.Hname, 1);
                 flag = false;
@@ -71,8 +71,6 @@ namespace Welnolor.Stars
                 return;
             }
 
-            if (e == null) return;
-
             if (p.isEditingEquipment)
             {
                 if (p.equipments[index] != null)
@@ -88,7 +86,7 @@ namespace Welnolor.Stars
                 Player.current.Save();
             }
             else
-                if(!e.GetReloading() && p.energy>=e.cost)
+                if(e != null && !e.GetReloading() && p.energy>=e.cost)
                     e.OnUse();
         }
 

@@ -59,8 +59,9 @@ namespace Welnolor.Stars
                 stick.anchoredPosition = Vector2.Lerp(stick.anchoredPosition, Vector2.zero, 0.1f);
             }
 
-            // Snaps to exactly zero so GetAngle reports the idle value.
-            stick.anchoredPosition = Vector2.zero;
+            // Snaps to exactly zero so GetAngle reports the idle value, unless a new drag holds it.
+            if (!_isDragging)
+                stick.anchoredPosition = Vector2.zero;
         }
 
         /// <summary>

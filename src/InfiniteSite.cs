@@ -28,6 +28,8 @@ namespace Welnolor.Stars
             if(!other.CompareTag("Player")){
                 return;
             }
+            // A re-entry restarts the one spawn loop instead of adding another.
+            StopAllCoroutines();
             StartCoroutine(_Spawn());
         }
 

@@ -77,13 +77,11 @@ namespace Welnolor.Stars
             while (hp > 0)
             {
                 yield return 0;
-                if (HasTarget() && target != null)
+                for (int i = 0; i < turrets.Length; i++)
                 {
-                    for (int i = 0; i < turrets.Length; i++)
-                    {
+                    if (HasTarget() && target != null)
                         turrets[i].TurnToAngle(Vector2.SignedAngle(Vector2.up, target.position - turrets[i].transform.position));
-                        turrets[i].transform.position = transform.TransformPoint(turretLocations[i]);
-                    }
+                    turrets[i].transform.position = transform.TransformPoint(turretLocations[i]);
                 }
             }
         }

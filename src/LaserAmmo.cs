@@ -95,6 +95,7 @@ namespace Welnolor.Stars
                 r.endColor = endColor;
                 if (!turret){
                     PauseManager.SafeDestory(pauseID, gameObject, 0);
+                    yield break;
                 }
                 r.SetPosition(0, turret.GetHeadPos());
                 yield return 0;

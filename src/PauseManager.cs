@@ -28,7 +28,7 @@ namespace Welnolor.Stars
 
         public static int Register(IPauseable self)
         {
-            // IDs only ever increase and are never reused or removed.
+            // IDs only ever increase and are never reused; SafeDestory removes the entry.
             pauseList.Add(_index, self);
             _index++;
             return _index - 1;
@@ -57,6 +57,7 @@ namespace Welnolor.Stars
             // Counts down with scaled time, so the delay stops while paused.
             for (float i = time; i > 0; i -= Time.deltaTime)
                 yield return 0;
+            pauseList.Remove(id);
             Destroy(obj);
         }
 

@@ -34,9 +34,7 @@ namespace Welnolor.Stars
             {
                 yield return 0;
 
-                // Reads target.cameraTrack before the null check, so a destroyed player makes this
-                // line throw.
-                if (target.cameraTrack)
+                if (target != null && target.cameraTrack)
                 {
                     if (target != null)
                         transform.position = target.transform.position + location;

@@ -156,9 +156,8 @@ namespace Welnolor.Stars
             }
             else
             {
-                // Fill fraction of the rounds actually loaded. If nothing could be loaded, this is
-                // 0 / 0.
-                return clip / (clipSize - unusedClip);
+                // Fill fraction of the rounds actually loaded; 0 if nothing could be loaded.
+                return clip == 0 ? 0 : clip / (clipSize - unusedClip);
             }
         }
 

@@ -34,8 +34,7 @@ namespace Welnolor.Stars
                 return;
             }
 
-            // hp is not capped at maxHp here.
-            player.hp += amount;
+            player.SetHp(player.hp + amount);
             player.energy -= cost;
             used++;
             text.ShowText("修复成功", 1);

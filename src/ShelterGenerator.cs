@@ -8,6 +8,8 @@ namespace Welnolor.Stars
         public float quantity;
         public override void OnUse()
         {
+            if (ship.energy < cost)
+                return;
             base.OnUse();
             if (isReloading)
                 return;

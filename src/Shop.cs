@@ -35,8 +35,8 @@ namespace Welnolor.Stars
                 Global.money -= item.money;
 
                 Box current = Instantiate(box, transform.position + Vector3.down * 3, Quaternion.identity).GetComponent<Box>();
-                // The same Item instance is handed out on every purchase.
-                current.SetItemAndMoney(real, 0);
+                // Each purchase hands out a new Item instance.
+                current.SetItemAndMoney(Item.GetItem(item.item, player), 0);
             }
             else
                 text.ShowText("余额不足", 1);

@@ -40,9 +40,9 @@ namespace Welnolor.Stars
 
             s.clip = clips[0];
             s.Play();
-            // Turns the player until it is within relaxAngle of the gate. Since eulerAngles wrap,
-            // angles near 0/360 may take extra frames.
-            while (Mathf.Abs(player.transform.eulerAngles.z - transform.eulerAngles.z) > relaxAngle)
+            // Turns the player until it is within relaxAngle of the gate, the difference taken
+            // within -180..180 since eulerAngles wrap.
+            while (Mathf.Abs(GetAngle(player.transform.eulerAngles.z - transform.eulerAngles.z)) > relaxAngle)
             {
                 yield return 0;
                 player.RotateTo(GetAngle(transform.eulerAngles.z));

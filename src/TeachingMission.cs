@@ -274,9 +274,8 @@ namespace Welnolor.Stars
                 yield return 0;
                 yield break;
             }
-            // Touches count while they stay down, so a held finger moves through lines one frame
-            // after another.
-            while (Input.touches.Length == 0 && !Input.GetMouseButtonDown(0))
+            // Only the start of a touch counts, so a held finger moves on one line.
+            while (!(Input.touches.Length > 0 && Input.touches[0].phase == TouchPhase.Began) && !Input.GetMouseButtonDown(0))
                 yield return 0;
         }
 

@@ -80,7 +80,7 @@ namespace Welnolor.Stars
         {
             // Forces the list closed and blocks clicks while the fade-out plays.
             canUse = false;
-            flag = true;
+            flag = false;
             list.SwitchState(false);
             StartCoroutine(_Hide());
         }

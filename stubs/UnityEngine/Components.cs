@@ -70,14 +70,19 @@ namespace UnityEngine
         public void Stop() { }
     }
 
-    public struct Touch { }
+    public enum TouchPhase { Began, Stationary }
+
+    public struct Touch { public TouchPhase phase; }
 
     public static class Input
     {
         internal static bool touching;
         internal static long touchFrame = -1;
 
-        public static Touch[] touches => touching ? new[] { new Touch() } : new Touch[0];
+        /// <summary>The host's one touch: Began in the frame in which it begins, Stationary after.</summary>
+        public static Touch[] touches => touching
+            ? new[] { new Touch { phase = Engine.frameCount == touchFrame ? TouchPhase.Began : TouchPhase.Stationary } }
+            : new Touch[0];
 
         /// <summary>Button 0 goes down in the frame in which the host's touch begins, as Unity turns a touch into the mouse.</summary>
         public static bool GetMouseButtonDown(int button) => button == 0 && Engine.frameCount == touchFrame;

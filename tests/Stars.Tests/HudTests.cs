@@ -10,7 +10,10 @@ namespace Welnolor.Stars.Tests
     {
         static Text Line() => GameObject.Find("TeachingText").GetComponent<Text>();
 
-        static void Reach(string line) => Assert.True(Host.RunUntil(() => Line().text == line, 20), "stuck at " + Line().text);
+        static bool finger;
+
+        /// <summary>Taps every other frame until the line shows.</summary>
+        static void Reach(string line) => Assert.True(Host.RunUntil(() => { Host.Touching = finger = !finger; return Line().text == line; }, 20), "stuck at " + Line().text);
 
         [Fact]
         public void J23_tutorial_runs_to_its_last_line_as_the_pilot_does_each_step()
@@ -23,6 +26,8 @@ namespace Welnolor.Stars.Tests
             Assert.Equal("点击屏幕以开始教程或进入下一段文字.", Line().text);
 
             Host.Touching = true;
+            Host.Run(1);
+            Assert.Equal("Hello?", Line().text);
             Reach("左下角的虚拟摇杆用于控制飞船移动.请将飞船移动至指定位置.");
             Host.Run(1);
             Assert.Equal("左下角的虚拟摇杆用于控制飞船移动.请将飞船移动至指定位置.", Line().text);
@@ -181,7 +186,7 @@ namespace Welnolor.Stars.Tests
             Assert.Equal(2, EnemyWay.Take(0));
 
             Assert.Equal(5, Maths.Add(2, 3));
-            Assert.Equal(-3, Maths.Add(0, 3));
+            Assert.Equal(3, Maths.Add(0, 3));
 
             Battle();
             var core = Scenes.CoreSite(Host.Prefab(Scenes.Ling(ItemType.RG1, 0)), null).transform.Find("Core").GetComponent<AttackableItem>();

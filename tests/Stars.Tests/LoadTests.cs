@@ -129,9 +129,10 @@ namespace Welnolor.Stars.Tests
             Assert.Equal("MainMenu", gate.target);
             p.transform.position = gate.transform.position + new Vector3(0, -2, 0);
             p.transform.rotation = Quaternion.Euler(0, 0, 270);
+            p.rotateSpeed = .02f;
             Host.Step(2);
             InteractionButton.current.OnPointerClick(Tap);
-            Assert.True(Host.RunUntil(() => !p.gameObject.activeSelf, 5));
+            Assert.True(Host.RunUntil(() => !p.gameObject.activeSelf, 3));
             float z = p.transform.eulerAngles.z;
             Assert.True(z <= 5 || z >= 355, z.ToString());
             Assert.Equal("Spawn", Host.ActiveScene);

@@ -157,6 +157,11 @@ namespace Welnolor.Stars.Tests
             Host.Step(3);
             Assert.Equal(3, EnemyManager.GetEnemies().Count);
             Assert.Equal(10, Global.money);
+            // Back in on the spawn loop's one-second beat, so a second loop would spawn with it.
+            p.transform.position = Vector3.zero;
+            Host.Step(58);
+            p.transform.position = site.transform.position;
+            Host.Step();
             KillAll();
             Host.Run(1.1f);
             Assert.Equal(6, EnemyManager.GetEnemies().Count);
@@ -226,7 +231,18 @@ namespace Welnolor.Stars.Tests
             Assert.Same(p.equipments, Global.equipments);
             Host.Step();
             Assert.True(devices == null);
-            Assert.Same(shield, Near<Box>(p.transform.position).item);
+            var dropped = Near<Box>(p.transform.position);
+            Assert.Same(shield, dropped.item);
+
+            p.equipments[1] = null;
+            var empty = GameObject.Find("EquipmentButton1").GetComponent<EquipmentButton>();
+            empty.OnPointerDown(Tap);
+            Host.Run(1.1f);
+            empty.OnPointerUp(Tap);
+            Assert.Equal(0, Host.Exceptions);
+            InteractionButton.current.OnPointerClick(Tap);
+            empty.OnPointerClick(Tap);
+            Assert.Same(shield, p.equipments[1]);
         }
 
         [Fact]
@@ -286,13 +302,14 @@ namespace Welnolor.Stars.Tests
             Assert.Equal("修复成功", text.text);
             Assert.Equal(140, p.hp);
             Assert.Equal(150, p.energy);
+            p.hp = p.maxHp - 10;
             InteractionButton.current.OnPointerClick(Tap);
-            Assert.Equal(180, p.hp);
+            Assert.Equal(p.maxHp, p.hp);
             Assert.Same(station.broken, station.GetComponent<SpriteRenderer>().sprite);
             Assert.True(station.effect.activeSelf);
             InteractionButton.current.OnPointerClick(Tap);
             Assert.Equal("系统已瘫痪", text.text);
-            Assert.Equal(180, p.hp);
+            Assert.Equal(p.maxHp, p.hp);
             Host.Run(2.1f);
             Assert.False(station.effect.activeSelf);
         }

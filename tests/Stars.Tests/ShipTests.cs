@@ -82,6 +82,9 @@ namespace Welnolor.Stars.Tests
             Device(1).OnPointerClick(Tap);
             Assert.Equal(6, p.moveSpeed);
             Assert.Equal(300, p.energy);
+            p.hp = p.maxHp - 50;
+            Device(0).OnPointerClick(Tap);
+            Assert.Equal(p.maxHp, p.hp);
         }
 
         [Fact]
@@ -96,6 +99,9 @@ namespace Welnolor.Stars.Tests
             p.energy = 100;
             Device(1).OnPointerClick(Tap);
             Assert.Equal(240, p.energy);
+            p.transform.rotation = Quaternion.Euler(0, 0, 90);
+            Host.Step();
+            Assert.InRange(p.transform.Find("Effects").Find("EquipmentEffect").eulerAngles.z, 269, 271);
         }
 
         [Fact]
@@ -107,6 +113,11 @@ namespace Welnolor.Stars.Tests
             Assert.True(Host.RunUntil(() => EnemyManager.current.activeEnemys.Count == 3, 3));
             var first = EnemyManager.current.activeEnemys[0];
             var last = EnemyManager.current.activeEnemys[2];
+            last.OnPause();
+            var paused = last.transform.position;
+            Host.Step(5);
+            Assert.Equal(paused, last.transform.position);
+            last.OnContinue();
             Assert.True(Host.RunUntil(() => last.canMove, 3));
             Near(new Vector3(-3, 5, 0), last.transform.position, .2f);
             Host.Run(1);
@@ -128,23 +139,26 @@ namespace Welnolor.Stars.Tests
         {
             Battle();
             var ling = Spawn<Ling>(Scenes.Ling(ItemType.RG1, 2), new Vector3(0, 40, 0));
+            var weak = Spawn<Ling>(Scenes.Ling(ItemType.RG1, 2), new Vector3(0, -40, 0));
             var dummy = Spawn<Dummy>(Scenes.Dummy(), new Vector3(20, 40, 0));
             var spawn = Host.Prefab(Scenes.Ling(ItemType.RG1, 0));
             var boss = Spawn<Large_Dummy>(Scenes.LargeDummy(spawn), new Vector3(-20, 20, 0));
             Host.Step(2);
             dummy.energy = 10;
+            weak.energy = 50;
             Host.Step();
             Assert.Equal(150, dummy.energy, 0);
             Host.Run(1.1f);
             Assert.Equal(6.5f, ling.moveSpeed);
+            Assert.Equal(3, weak.moveSpeed);
 
-            Assert.Equal(3, EnemyManager.current.activeEnemys.Count);
+            Assert.Equal(4, EnemyManager.current.activeEnemys.Count);
             Assert.Equal(new[] { "机炮 MK1", "机炮 MK2", "雷鸣 MK2", "散花 MK1", "雷鸣 MK1" },
                 System.Array.ConvertAll(boss.GetTurrets(), t => t.GetWeapon().Hname));
             Assert.True(((RailGun)boss.GetTurrets()[0].GetWeapon()).clip < 20);
             Assert.True(boss.energy < 300);
             Host.Run(4);
-            Assert.Equal(4, EnemyManager.current.activeEnemys.Count);
+            Assert.Equal(5, EnemyManager.current.activeEnemys.Count);
         }
 
         [Fact]
