@@ -79,13 +79,15 @@ namespace UnityEngine
         internal static bool touching;
         internal static long touchFrame = -1;
 
+        static bool TouchBegins => Engine.frameCount == touchFrame;
+
         /// <summary>The host's one touch: Began in the frame in which it begins, Stationary after.</summary>
         public static Touch[] touches => touching
-            ? new[] { new Touch { phase = Engine.frameCount == touchFrame ? TouchPhase.Began : TouchPhase.Stationary } }
+            ? new[] { new Touch { phase = TouchBegins ? TouchPhase.Began : TouchPhase.Stationary } }
             : new Touch[0];
 
         /// <summary>Button 0 goes down in the frame in which the host's touch begins, as Unity turns a touch into the mouse.</summary>
-        public static bool GetMouseButtonDown(int button) => button == 0 && Engine.frameCount == touchFrame;
+        public static bool GetMouseButtonDown(int button) => button == 0 && TouchBegins;
     }
 
     public static class Resources

@@ -231,8 +231,7 @@ namespace Welnolor.Stars.Tests
             Assert.Same(p.equipments, Global.equipments);
             Host.Step();
             Assert.True(devices == null);
-            var dropped = Near<Box>(p.transform.position);
-            Assert.Same(shield, dropped.item);
+            Assert.Same(shield, Near<Box>(p.transform.position).item);
 
             p.equipments[1] = null;
             var empty = GameObject.Find("EquipmentButton1").GetComponent<EquipmentButton>();
